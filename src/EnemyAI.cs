@@ -6,19 +6,19 @@ using UnityEngine;
 /// </summary>
 public class EnemyAI : MonoBehaviour
 {
-    private bool IsFiring = false;
+    private bool isRunning = false;
     /// <summary>
-    /// Time.time after which the enemy picks a new waypoint; next is refreshed every current (15)
-    /// seconds while standing.
+    /// Time.time after which the enemy picks a new waypoint; next is refreshed every
+    /// waypointInterval (15) seconds while standing.
     /// </summary>
     private float next = 0.01f;
-    private float current = 15.0f;
+    private float waypointInterval = 15.0f;
 
     /// <summary>
-    /// Next allowed shot time; currentFire of 0.5 gives at most two shots per second.
+    /// Next allowed shot time; fireInterval of 0.5 gives at most two shots per second.
     /// </summary>
     private float nextFire = 0.01f;
-    private float currentFire = 0.5f;
+    private float fireInterval = 0.5f;
 
     public float rotation = 8;
     public Transform[] target;
@@ -115,14 +115,14 @@ public class EnemyAI : MonoBehaviour
             Vector3 position;
             // Fires only when the agent has nearly stopped (speed below 0.2) and is not in its
             // running phase.
-            if (agent.velocity.magnitude < 0.2f && IsFiring == false)
+            if (agent.velocity.magnitude < 0.2f && isRunning == false)
             {
                 transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.LookRotation(hitTarget.transform.position - transform.position), rotation * Time.deltaTime);
 
                 if (Time.time > nextFire)
                 {
                     other.enemyMuzzulFlash = true;
-                    nextFire = Time.time + currentFire;
+                    nextFire = Time.time + fireInterval;
                     // Ray starts 1.5 units up so it leaves from about chest height instead of the
                     // feet.
                     position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 1.5f, gameObject.transform.position.z);
@@ -155,11 +155,11 @@ public class EnemyAI : MonoBehaviour
                 if (Time.time > next)
                 {
 
-                    // Setting IsFiring makes the next frame take the run branch, which clears it
+                    // Setting isRunning makes the next frame take the run branch, which clears it
                     // again.
-                    IsFiring = true;
+                    isRunning = true;
                     indexes = Random.Range(0, 4);
-                    next = Time.time + current;
+                    next = Time.time + waypointInterval;
                     animation.Play("MRG_Run");
                 }
 
@@ -176,7 +176,7 @@ public class EnemyAI : MonoBehaviour
             {
 
                 animation.Play("MRG_Run");
-                IsFiring = false;
+                isRunning = false;
 
 
             }
