@@ -53,8 +53,6 @@ public class PauseController_Script : MonoBehaviour {
 		scale.y = Screen.height/originalHeight;
 		scale.z = 1;
 		
-		Matrix4x4 svMat = GUI.matrix;
-		
 		GUI.skin = skin;
 		
 		GUI.matrix = Matrix4x4.TRS (Vector3.zero, Quaternion.identity, scale);
