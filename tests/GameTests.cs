@@ -6,11 +6,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test plays a level as the host builds it; the scene and the game's statics are shared.
-public class JobTests
+public class GameTests
 {
     readonly StringWriter output = new StringWriter();
 
-    public JobTests() { System.Console.SetOut(output); }
+    public GameTests() { System.Console.SetOut(output); }
 
     // A click on a point of the scripts' 1024x768 canvas, on the host's 1280x720 screen.
     static void Click(float x, float y) { Host.Run("click " + x * 1.25f + " " + y * 0.9375f); }
