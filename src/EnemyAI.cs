@@ -92,7 +92,7 @@ public class EnemyAI : MonoBehaviour
     }
 
    /// <summary>
-   /// A head shot kills at once but, unlike a body shot, leaves the wave counters untouched.
+   /// A head shot kills at once and counts toward the wave like a body shot.
    /// </summary>
    public void EnemyHeadShot()
     {
@@ -100,6 +100,11 @@ public class EnemyAI : MonoBehaviour
         {
             Debug.Log("I m Head");
             isDestroy = true;
+            if (StartWaves.EnemiesCounter > 0)
+            {
+                StartWaves.EnemiesCounter = StartWaves.EnemiesCounter - 1;
+                StartWaves.EnemiesDie = StartWaves.EnemiesDie + 1;
+            }
             animation.Play("MG_Die_on_belt");
             Destroy(transform.gameObject, 3);
         }
@@ -162,10 +167,9 @@ public class EnemyAI : MonoBehaviour
                     next = Time.time + waypointInterval;
                     animation.Play("MRG_Run");
                 }
-
                 // Restarting only when not already playing keeps the fire animation from resetting
-                // every frame.
-                if (!animation["Fire_standing"].enabled)
+                // every frame; not on the frame the run starts.
+                else if (!animation["Fire_standing"].enabled)
                 {
                     animation["Fire_standing"].speed = 2.5f;
 
@@ -180,11 +184,6 @@ public class EnemyAI : MonoBehaviour
 
 
             }
-        }
-        else {
-
-			startUpSoundController.SendMessage ("fireButtonSound");
-
         }
 
 

@@ -115,10 +115,11 @@ public class GameTests
         Host.Run("touch 1000 300 0 10");
         Fire();
         Assert.Contains("I m Head", output.ToString());
-        Assert.Equal(1, StartWaves.EnemiesCounter);
-        Assert.Equal(1, StartWaves.EnemiesDie);
+        Assert.Equal(0, StartWaves.EnemiesCounter);
+        Assert.Equal(2, StartWaves.EnemiesDie);
         Host.Run("wait 3.1");
-        Assert.Equal(0, Live<EnemyAI>());
+        Assert.Equal(2, Live<EnemyAI>());
+        Assert.Equal(2, output.ToString().Split("Sound fireButton").Length - 1);
     }
 
     [Fact]
