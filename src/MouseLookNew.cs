@@ -33,8 +33,7 @@ public class MouseLookNew : MonoBehaviour
 			{
 				if (touch.phase == TouchPhase.Moved)
 				{
-					// Delta always comes from touch 0 even while iterating other touches.
-					tDeltaPosition = Input.GetTouch(0).deltaPosition; 
+					tDeltaPosition = touch.deltaPosition; 
 					// Only touches right of (width-170)/2 turn the camera; on a 1280-wide screen
 					// that is x 555 and beyond.
 					if(!(touch.position.x < (Screen.width - 170)/2))

@@ -167,6 +167,10 @@ public class GameTests
         Host.Run("touch 560 300 40 -1000");
         Assert.Equal(20, camera.localEulerAngles.y, 3);
         Assert.Equal(60, camera.localEulerAngles.x);
+        // A still finger on the left with the drag on the right.
+        Input.touches = new[] { new Touch(), new Touch { phase = TouchPhase.Moved, position = new Vector2(1000, 300), deltaPosition = new Vector2(40, 0) } };
+        Engine.Frame();
+        Assert.Equal(40, camera.localEulerAngles.y, 3);
     }
 
     [Fact]
