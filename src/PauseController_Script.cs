@@ -61,8 +61,9 @@ public class PauseController_Script : MonoBehaviour {
 
 		if (paused) 
 		{
-			// Runs on every OnGUI call while paused, so the ad request repeats.
-			GameObject.Find("admob").SendMessage("ShowInterstitial");
+			// Only on the first pass of a pause; timeScale is 0 after it.
+			if (Time.timeScale != 0)
+				GameObject.Find("admob").SendMessage("ShowInterstitial");
 			Time.timeScale = 0;
 			GUI.Box (new Rect((originalWidth-511)/2,(originalHeight- 475)/2,511, 475), string.Empty, bgLayerStyle);
 			
